@@ -35,7 +35,10 @@ namespace wlshzj_lanucher_fentania
                 {
                     dllName = string.Format(@"{0}\{1}", libName.CultureInfo, dllName);
                 }
-                return Assembly.Load(global::wlshzj_lanucher_fentania.Properties.Resources.ICSharpCode_SharpZipLib);
+                if (dllName == "ICSharpCode.SharpZipLib.dll")
+                {
+                    return Assembly.Load(global::wlshzj_lanucher_fentania.Properties.Resources.ICSharpCode_SharpZipLib);
+                }
             }
             using (Stream stream = exeAssembly.GetManifestResourceStream(dllName))
             {

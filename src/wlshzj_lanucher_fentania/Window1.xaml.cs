@@ -114,24 +114,33 @@ namespace wlshzj_lanucher_fentania
         public void DownloadHttpFile(string http_url, string save_url, Action OnFileDown)
         {
             WebResponse rsp = null;
-            rsp = WebRequest.Create(http_url).GetResponse();
+            try
+            {
+                rsp = WebRequest.Create(http_url).GetResponse();
+            }
+            catch (WebException)
+            {
+                StartGame();
+                return;
+            }
 
             if (rsp == null)
             {
                 return;
             }
 
-            Stream httpStream = rsp.GetResponseStream();
-            Stream fileStream = new FileStream(save_url, FileMode.Create);
-            byte[] fileBuffer = new byte[1024];
-            int readed = httpStream.Read(fileBuffer, 0, fileBuffer.Length);
-            while (readed > 0)
+            using (rsp)
+            using (Stream httpStream = rsp.GetResponseStream())
+            using (Stream fileStream = new FileStream(save_url, FileMode.Create))
             {
-                fileStream.Write(fileBuffer, 0, readed);
-                readed = httpStream.Read(fileBuffer, 0, fileBuffer.Length);
+                byte[] fileBuffer = new byte[1024];
+                int readed = httpStream.Read(fileBuffer, 0, fileBuffer.Length);
+                while (readed > 0)
+                {
+                    fileStream.Write(fileBuffer, 0, readed);
+                    readed = httpStream.Read(fileBuffer, 0, fileBuffer.Length);
+                }
             }
-            httpStream.Close();
-            fileStream.Close();
             if(OnFileDown != null)
             {
                 OnFileDown();
